@@ -160,7 +160,9 @@ namespace FontCreator
             for (int str = 0; str < 256; str++)
             {                
                 SizeF sizeF = g.MeasureString(new string((char)str, 1), systemFont, 256);
-                Rectangle rectf = new Rectangle(0, 0, (int)sizeF.Width + 1, (int)sizeF.Height + 1);
+                // The bitmap is at least as high as the checker's, so the shared band below fits even
+                // when a character is drawn with a smaller fallback face.
+                Rectangle rectf = new Rectangle(0, 0, (int)sizeF.Width + 1, Math.Max((int)sizeF.Height + 1, checkerSize.Height));
 
                 Bitmap bitmap = new Bitmap(rectf.Width, rectf.Height);
                 Graphics gb = Graphics.FromImage(bitmap);
@@ -185,9 +187,8 @@ namespace FontCreator
                     }
                 }
 
-                // Characters with no ink, or ink in a single column only, are skipped and stay
-                // null.
-                if (minX >= maxX) continue;
+                // Characters with no ink are skipped and stay null.
+                if (minX > maxX) continue;
                 // The width is clamped to 16 columns because each saved row is one 16-bit word.
                 if ((maxX - minX + 1) > 16) maxX = minX + 15;
 

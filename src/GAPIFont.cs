@@ -505,9 +505,25 @@ namespace FontCreator
             }
         }
 
+        /// <summary>
+        /// The room drawString takes for text drawn from (0, 0): the widest line's width, and the
+        /// height down to the bottom of the last line.
+        /// </summary>
         public Rectangle measureString(string text)
         {
-            return new Rectangle(0, 0, 0, 0);
+            int currentX = 0, maxX = 0, currentY = 0;
+            for (int i = 0; i < text.Length; i++)
+            {
+                if (text[i] == '\n')
+                {
+                    currentX = 0;
+                    currentY += height + interLineSpace;
+                }
+                else if (text[i] == ' ' || glyphes[text[i]] == null) currentX += spaceWidth;
+                else currentX += glyphes[text[i]].width + interCharSpace;
+                maxX = Math.Max(maxX, currentX);
+            }
+            return new Rectangle(0, 0, maxX, currentY + height);
         }
 
         

@@ -175,6 +175,7 @@ namespace FontCreator
 			// 
 			this.menuNewFont.Index = 0;
 			this.menuNewFont.Text = "New Font";
+			this.menuNewFont.Click += new System.EventHandler(this.menuNewFont_Click);
 			// 
 			// menuImportFont
 			// 
@@ -513,8 +514,9 @@ namespace FontCreator
 			this.valInterCharSpace.Text = interCharSpaceSlider.Value.ToString();
 			this.interLineSpaceSlider.Value = currentFont.getInterLinespace();
 			this.valInterLineSpace.Text = interLineSpaceSlider.Value.ToString();
+			this.glyphePainter.setHeight(currentFont.getHeight());
 			// When the selected character has no glyph, the width slider and the painter keep
-			// whatever they showed before.
+			// whatever they showed before, at the font's height.
 			if (currentFont.getGlyphe((char)charListBox.SelectedIndex) != null)
 			{
 				this.glyphWidthSlider.Value = currentFont.getGlyphe((char)charListBox.SelectedIndex).width;
@@ -631,6 +633,12 @@ namespace FontCreator
 				// below.
 				currentFont = new GAPIFont(fontDialog.Font);
 			}
+			this.updateControls();
+		}
+
+		private void menuNewFont_Click(object sender, System.EventArgs e)
+		{
+			currentFont = new GAPIFont();
 			this.updateControls();
 		}
 

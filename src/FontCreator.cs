@@ -267,6 +267,7 @@ namespace FontCreator
 			this.fontHeightSlider.TickFrequency = 5;
 			this.fontHeightSlider.Value = 10;
 			this.fontHeightSlider.MouseUp += new System.Windows.Forms.MouseEventHandler(this.fontHeightSlider_MouseUp);
+			this.fontHeightSlider.KeyUp += new System.Windows.Forms.KeyEventHandler(this.fontHeightSlider_KeyUp);
 			this.fontHeightSlider.Scroll += new System.EventHandler(this.fontHeightSlider_Scroll);
 			// 
 			// interCharSpaceSlider
@@ -504,19 +505,24 @@ namespace FontCreator
 
 		private void updateControls()
 		{
-			// Setting a TrackBar Value outside its Minimum..Maximum throws, so a loaded or
-			// imported font with, say, height 50 fails here against the slider maximum of 40.
+			// Setting a TrackBar Value outside its Minimum..Maximum throws, so a slider's range is
+			// first widened to hold a loaded or imported value, such as height 50 against 40.
+			this.fontHeightSlider.Maximum = Math.Max(fontHeightSlider.Maximum, currentFont.getHeight());
 			this.fontHeightSlider.Value = currentFont.getHeight();
 			this.valFontHeight.Text = fontHeightSlider.Value.ToString();
+			this.spaceWidthSlider.Minimum = Math.Min(spaceWidthSlider.Minimum, currentFont.getSpaceWidth());
+			this.spaceWidthSlider.Maximum = Math.Max(spaceWidthSlider.Maximum, currentFont.getSpaceWidth());
 			this.spaceWidthSlider.Value = currentFont.getSpaceWidth();
 			this.valSpaceWidth.Text = spaceWidthSlider.Value.ToString();
+			this.interCharSpaceSlider.Maximum = Math.Max(interCharSpaceSlider.Maximum, currentFont.getInterCharSpace());
 			this.interCharSpaceSlider.Value = currentFont.getInterCharSpace();
 			this.valInterCharSpace.Text = interCharSpaceSlider.Value.ToString();
+			this.interLineSpaceSlider.Maximum = Math.Max(interLineSpaceSlider.Maximum, currentFont.getInterLinespace());
 			this.interLineSpaceSlider.Value = currentFont.getInterLinespace();
 			this.valInterLineSpace.Text = interLineSpaceSlider.Value.ToString();
 			this.glyphePainter.setHeight(currentFont.getHeight());
-			// When the selected character has no glyph, the width slider and the painter keep
-			// whatever they showed before, at the font's height.
+			// When the selected character has no glyph, the width slider keeps whatever it showed
+			// before and the painter is cleared, at the font's height.
 			if (currentFont.getGlyphe((char)charListBox.SelectedIndex) != null)
 			{
 				this.glyphWidthSlider.Value = currentFont.getGlyphe((char)charListBox.SelectedIndex).width;
@@ -525,6 +531,10 @@ namespace FontCreator
 			if (currentFont.getGlyphe((char)charListBox.SelectedIndex) != null)
 			{
 				this.glyphePainter.setGlyphe(currentFont.getGlyphe((char)charListBox.SelectedIndex).bitmap);
+			}
+			else
+			{
+				this.glyphePainter.clear();
 			}
 			this.fontPreviewFrame.showPreview(currentFont);
 		}
@@ -595,9 +605,8 @@ namespace FontCreator
 
 		private void fontHeightSlider_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
-			// The height is committed only on mouse release and after confirmation; while
-			// dragging, the Scroll handler updates only the label. Keyboard changes raise no
-			// MouseUp and so never reach the font.
+			// The height is committed only on mouse or key release and after confirmation;
+			// while dragging, the Scroll handler updates only the label.
 			if (!(fontHeightSlider.Value == currentFont.getHeight()))
 				if (MessageBox.Show(this, "Are sou sure? This may corrupt all glyphes you created so far!", "Please confirm!", MessageBoxButtons.YesNo) == DialogResult.Yes)
 				{
@@ -613,6 +622,11 @@ namespace FontCreator
 				}
 			if (autoUpateBox.Checked)
 				fontPreviewFrame.showPreview(currentFont);
+		}
+
+		private void fontHeightSlider_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
+		{
+			fontHeightSlider_MouseUp(sender, null);
 		}
 
 		private void fontHeightSlider_Scroll(object sender, System.EventArgs e)
@@ -649,8 +663,9 @@ namespace FontCreator
 				if (saveFileDialog.ShowDialog() == DialogResult.OK)
 				{
 					// The stream from OpenFile is handed to saveFont; any exception from the
-					// dialog, the file or the save ends in the same message.
-					currentFont.saveFont(saveFileDialog.OpenFile());
+					// dialog or the file, and a save that returns false, end in the same message.
+					if (!currentFont.saveFont(saveFileDialog.OpenFile()))
+						MessageBox.Show("Sorry, saving failed!", "ERROR!");
 				}
 			}
 			catch

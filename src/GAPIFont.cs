@@ -144,6 +144,7 @@ namespace FontCreator
                     maxY = j;
                 }
             }
+            checkerBitmap.Dispose();
 
             // Example: ink found on rows 3 through 14 gives a height of 14 - 3 + 1 = 12.
             height = (byte)(maxY - minY + 1);
@@ -186,6 +187,7 @@ namespace FontCreator
                         }
                     }
                 }
+                bitmap.Dispose();
 
                 // Characters with no ink are skipped and stay null.
                 if (minX > maxX) continue;
@@ -209,8 +211,10 @@ namespace FontCreator
             }
 
             g.Dispose();
-            // A new Bitmap and Graphics are made for each of the 256 characters and only their
-            // Graphics are disposed; the forced collection frees the rest.
+            tempBitmap.Dispose();
+            b.Dispose();
+            // Each bitmap, graphics and the brush are disposed once done with; the forced collection
+            // frees the rest of the import's garbage.
             System.GC.Collect();
         }
 
@@ -313,23 +317,31 @@ namespace FontCreator
             do
             {
                 int actualLength = 0;
+                // Where the current line starts, so no break is ever put before its first character.
+                int lineStart = 0;
                 doing = true;
                 for (int i = 0; i < returnValue.Length; i++)
                 {
                     if (returnValue[i] == ' ') actualLength += spaceWidth;
                     else
                     {
-                        if (returnValue[i] == '\n') actualLength = 0;
+                        if (returnValue[i] == '\n')
+                        {
+                            actualLength = 0;
+                            lineStart = i + 1;
+                        }
                         else
                         {
-                            // Codes index glyphes directly, so a character at or above 256 goes
-                            // past the end of the array.
-                            if (glyphes[returnValue[i]] == null) actualLength += interCharSpace;
+                            // Codes index glyphes directly, so a character at or above 256 has no
+                            // glyph, like a null entry.
+                            if (returnValue[i] > 255 || glyphes[returnValue[i]] == null) actualLength += interCharSpace;
                             else actualLength += glyphes[returnValue[i]].width + interCharSpace;
                         }
                     }
 
-                    if (actualLength >= maxWidth)
+                    // A character that alone overflows at the start of its line keeps that line, and the
+                    // next character breaks after it.
+                    if (actualLength >= maxWidth && i > lineStart)
                     {
                         doing = false;
                         bool found = false;
@@ -356,8 +368,9 @@ namespace FontCreator
                         else
                         {
                             // When a word has no space before it, it is split by putting a break
-                            // just before the character before the one that overflowed.
-                            returnValue.Insert(i - 1, "\n");
+                            // just before the character before the one that overflowed, though after
+                            // the line's first character.
+                            returnValue.Insert(Math.Max(i - 1, lineStart + 1), "\n");
                         }
                         break;
                     }
@@ -477,8 +490,8 @@ namespace FontCreator
                     continue;
                 }
 
-                // A character with no glyph moves the pen by the width of a space.
-                if (glyphes[text[i]] == null)
+                // A character with no glyph, or a code past 255, moves the pen by the width of a space.
+                if (text[i] > 255 || glyphes[text[i]] == null)
                 {
                     currentX += spaceWidth;
                     continue;
@@ -519,7 +532,7 @@ namespace FontCreator
                     currentX = 0;
                     currentY += height + interLineSpace;
                 }
-                else if (text[i] == ' ' || glyphes[text[i]] == null) currentX += spaceWidth;
+                else if (text[i] == ' ' || text[i] > 255 || glyphes[text[i]] == null) currentX += spaceWidth;
                 else currentX += glyphes[text[i]].width + interCharSpace;
                 maxX = Math.Max(maxX, currentX);
             }

@@ -46,7 +46,8 @@ namespace FontCreator
         {
             if (nuPixels == null) return;
             this.pixels = (bool[,])nuPixels.Clone();
-            // The buffer is dropped so the next paint makes a new one.
+            // The buffer is disposed and dropped so the next paint makes a new one.
+            if (buffer != null) buffer.Dispose();
             buffer = null;
             Invalidate();
         }
@@ -88,6 +89,7 @@ namespace FontCreator
             }
                 
             pixels = newPixels;
+            if (buffer != null) buffer.Dispose();
             buffer = null;
 
             Invalidate();
@@ -109,6 +111,7 @@ namespace FontCreator
             }
 
             pixels = newPixels;
+            if (buffer != null) buffer.Dispose();
             buffer = null;
 
             Invalidate();
@@ -180,11 +183,11 @@ namespace FontCreator
 
         /// <summary>
         /// Integer division maps control coordinates to cells; for example, x = 30 with 12-pixel
-        /// cells gives column 2.
+        /// cells gives column 2. A point left of or above the control gives -1, outside every cell.
         /// </summary>
         protected Coordinate getPixelCoord(int x, int y)
         {
-            return new Coordinate(x / pixelSize, y / pixelSize);
+            return new Coordinate(x < 0 ? -1 : x / pixelSize, y < 0 ? -1 : y / pixelSize);
         }
 
         protected bool isValidCoord(Coordinate c)

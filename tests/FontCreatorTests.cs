@@ -187,6 +187,17 @@ namespace FontCreator.Tests
             Assert.Null(loaded.getGlyphe('B'));
 
             Assert.ThrowsAny<IOException>(() => new GAPIFont(new MemoryStream(bytes, 0, bytes.Length - 1)));
+
+            // a font beyond the sliders' ranges is shown as it is
+            byte[] wide = new byte[4 + 256];
+            wide[0] = 1; wide[1] = 50; wide[2] = 20; wide[3] = 30;
+            using (FontCreator form = Open())
+            {
+                typeof(FontCreator).GetField("currentFont", Hidden).SetValue(form, new GAPIFont(new MemoryStream(wide)));
+                typeof(FontCreator).GetMethod("updateControls", Hidden).Invoke(form, null);
+                Assert.Equal(new[] { 1, 50, 20, 30 }, new[] { "spaceWidthSlider", "fontHeightSlider", "interCharSpaceSlider", "interLineSpaceSlider" }.Select(name => Find<TrackBar>(form, name).Value));
+                Assert.Equal(50, Painter(form).getGlyphe().bitmap.GetLength(1));
+            }
         }
 
         [Fact]
@@ -213,7 +224,7 @@ namespace FontCreator.Tests
         public void TextIsMeasuredAndWrappedAsItIsDrawn()
         {
             GAPIFont font = new GAPIFont();
-            font.setGlyphe('A', Glyphe(5, 8));
+            font.setGlyphe('A', Glyphe(5, 8, new Point(0, 0)));
             // height 8, spaceWidth 5, interCharSpace 2, interLineSpace 4
             Assert.Equal(new Rectangle(0, 0, 26, 20), font.measureString("AA A\nA"));
             Assert.Equal(new Rectangle(0, 0, 5, 8), font.measureString("\u0001"));
@@ -221,6 +232,16 @@ namespace FontCreator.Tests
             // breaks at the last space that fits, and splits a word with no space before it
             Assert.Equal("AAA\nAAA\nAAA", font.restructText("AAA AAA\n\nAAA", 30));
             Assert.Equal("AAA\nAAAA", font.restructText("AAAAAAA", 30));
+            // a glyph as wide as the line keeps a line of its own
+            Assert.Equal("A\nA", font.restructText("AA", 1));
+            Assert.Equal("A\nA\nA", font.restructText("AAA", 8));
+
+            // a code past 255 has no glyph: it takes a space's width and the text goes on
+            Assert.Equal("\u20acA", font.restructText("\u20acA", 30));
+            Assert.Equal(new Rectangle(0, 0, 5, 8), font.measureString("\u20ac"));
+            Bitmap bitmap = new Bitmap(10, 8);
+            font.drawString("\u20acA", Color.White, 0, 0, bitmap);
+            Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(5, 0).ToArgb());
         }
     }
 }

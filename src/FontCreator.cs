@@ -7,8 +7,8 @@ namespace FontCreator
 	public class FontCreator : System.Windows.Forms.Form
 	{
 		private System.Windows.Forms.MainMenu mainMenu1;
-		private System.Windows.Forms.MenuItem menuItem7;
-		private System.Windows.Forms.MenuItem menuItem8;
+		private System.Windows.Forms.MenuItem menuSeparator1;
+		private System.Windows.Forms.MenuItem menuSeparator2;
 		private System.Windows.Forms.ListBox charListBox;
 		private System.Windows.Forms.TrackBar glyphWidthSlider;
 		private System.Windows.Forms.TrackBar spaceWidthSlider;
@@ -111,10 +111,10 @@ namespace FontCreator
 			this.menuFile = new System.Windows.Forms.MenuItem();
 			this.menuNewFont = new System.Windows.Forms.MenuItem();
 			this.menuImportFont = new System.Windows.Forms.MenuItem();
-			this.menuItem7 = new System.Windows.Forms.MenuItem();
+			this.menuSeparator1 = new System.Windows.Forms.MenuItem();
 			this.menuLoadFont = new System.Windows.Forms.MenuItem();
 			this.menuSaveFont = new System.Windows.Forms.MenuItem();
-			this.menuItem8 = new System.Windows.Forms.MenuItem();
+			this.menuSeparator2 = new System.Windows.Forms.MenuItem();
 			this.menuExit = new System.Windows.Forms.MenuItem();
 			this.menuInfo = new System.Windows.Forms.MenuItem();
 			this.charListBox = new System.Windows.Forms.ListBox();
@@ -164,10 +164,10 @@ namespace FontCreator
 			this.menuFile.MenuItems.AddRange(new System.Windows.Forms.MenuItem[] {
 																					 this.menuNewFont,
 																					 this.menuImportFont,
-																					 this.menuItem7,
+																					 this.menuSeparator1,
 																					 this.menuLoadFont,
 																					 this.menuSaveFont,
-																					 this.menuItem8,
+																					 this.menuSeparator2,
 																					 this.menuExit});
 			this.menuFile.Text = "File";
 			// 
@@ -183,10 +183,10 @@ namespace FontCreator
 			this.menuImportFont.Text = "Import SystemFont";
 			this.menuImportFont.Click += new System.EventHandler(this.menuImportFont_Click);
 			// 
-			// menuItem7
+			// menuSeparator1
 			// 
-			this.menuItem7.Index = 2;
-			this.menuItem7.Text = "-";
+			this.menuSeparator1.Index = 2;
+			this.menuSeparator1.Text = "-";
 			// 
 			// menuLoadFont
 			// 
@@ -200,16 +200,16 @@ namespace FontCreator
 			this.menuSaveFont.Text = "Save Font";
 			this.menuSaveFont.Click += new System.EventHandler(this.menuSaveFont_Click);
 			// 
-			// menuItem8
+			// menuSeparator2
 			// 
-			this.menuItem8.Index = 5;
-			this.menuItem8.Text = "-";
+			this.menuSeparator2.Index = 5;
+			this.menuSeparator2.Text = "-";
 			// 
 			// menuExit
 			// 
 			this.menuExit.Index = 6;
 			this.menuExit.Text = "Exit";
-			this.menuExit.Click += new System.EventHandler(this.menuItem9_Click);
+			this.menuExit.Click += new System.EventHandler(this.menuExit_Click);
 			// 
 			// menuInfo
 			// 
@@ -539,7 +539,7 @@ namespace FontCreator
 			this.fontPreviewFrame.showPreview(currentFont);
 		}
 
-		private void menuItem9_Click(object sender, System.EventArgs e)
+		private void menuExit_Click(object sender, System.EventArgs e)
 		{
 			this.Dispose();
 		}

@@ -158,16 +158,16 @@ namespace FontCreator
             glyphes = new Glyphe[256];
 
             
-            for (int str = 0; str < 256; str++)
+            for (int code = 0; code < 256; code++)
             {                
-                SizeF sizeF = g.MeasureString(new string((char)str, 1), systemFont, 256);
+                SizeF sizeF = g.MeasureString(new string((char)code, 1), systemFont, 256);
                 // The bitmap is at least as high as the checker's, so the shared band below fits even
                 // when a character is drawn with a smaller fallback face.
                 Rectangle rectf = new Rectangle(0, 0, (int)sizeF.Width + 1, Math.Max((int)sizeF.Height + 1, checkerSize.Height));
 
                 Bitmap bitmap = new Bitmap(rectf.Width, rectf.Height);
                 Graphics gb = Graphics.FromImage(bitmap);
-                gb.DrawString(new string((char)str, 1), systemFont, b, 0, 0);
+                gb.DrawString(new string((char)code, 1), systemFont, b, 0, 0);
                 gb.Dispose();
 
                 bool[,] pixels = new bool[rectf.Width, rectf.Height];
@@ -205,9 +205,9 @@ namespace FontCreator
                     }
                 }
 
-                glyphes[str] = new Glyphe();
-                glyphes[str].width = (byte)subPixels.GetLength(0);
-                glyphes[str].bitmap = subPixels;
+                glyphes[code] = new Glyphe();
+                glyphes[code].width = (byte)subPixels.GetLength(0);
+                glyphes[code].bitmap = subPixels;
             }
 
             g.Dispose();
@@ -242,21 +242,21 @@ namespace FontCreator
                 bw.Write(interCharSpace);
                 bw.Write(interLineSpace);
 
-                for (int str = 0; str < 256; str++)
+                for (int code = 0; code < 256; code++)
                 {
                     // A null glyph is written as a single zero width byte, matching the loader.
-                    if (glyphes[str] == null) bw.Write(emptyWidth);
+                    if (glyphes[code] == null) bw.Write(emptyWidth);
                     else
                     {
-                        bw.Write(glyphes[str].width);
+                        bw.Write(glyphes[code].width);
 
                         for (int y = 0; y < height; y++)
                         {
                             ushort rawGlypheData = 0;
                             ushort currentLeft = 0x8000;
-                            for (int x = 0; x < glyphes[str].width; x++)
+                            for (int x = 0; x < glyphes[code].width; x++)
                             {
-                                if (glyphes[str].bitmap[x, y])
+                                if (glyphes[code].bitmap[x, y])
                                 {
                                     // Bits never overlap, so adding the mask has the same effect
                                     // as OR-ing it in.

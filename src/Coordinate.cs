@@ -25,8 +25,8 @@ namespace FontCreator
 		/// </summary>
 		public sbyte directionTo(Coordinate target)
 		{
-			int deltaX = (int)(x - target.x);
-			int deltaY = (int)(y - target.y);
+			int deltaX = x - target.x;
+			int deltaY = y - target.y;
 			if (deltaX == 0 && deltaY == 0)
 				return -1;
 			else if (deltaY == 0 || Math.Abs(deltaX / deltaY) > 0)

@@ -607,11 +607,11 @@ namespace FontCreator
 		{
 			// The height is committed only on mouse or key release and after confirmation;
 			// while dragging, the Scroll handler updates only the label.
-			if (!(fontHeightSlider.Value == currentFont.getHeight()))
+			if (fontHeightSlider.Value != currentFont.getHeight())
 				if (MessageBox.Show(this, "Are sou sure? This may corrupt all glyphes you created so far!", "Please confirm!", MessageBoxButtons.YesNo) == DialogResult.Yes)
 				{
 					currentFont.setHeight((byte)fontHeightSlider.Value);
-					glyphePainter.setHeight((byte)fontHeightSlider.Value);
+					glyphePainter.setHeight(fontHeightSlider.Value);
 				}
 				else
 				{

@@ -25,11 +25,9 @@ namespace FontCreator
 			// gets a matching buffer; the old one is disposed.
 			if (this.buffer != null) this.buffer.Dispose();
 			this.buffer = new Bitmap(this.Width, this.Height);
-			Graphics g = Graphics.FromImage(this.buffer);
 			// restructText receives the control width, and the result is drawn from the top-left
 			// corner.
 			font.drawString(font.restructText(this.previewText, this.Width), fontColor, 0, 0, this.buffer);
-			g.Dispose();
 			Invalidate();
 		}
 

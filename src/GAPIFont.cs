@@ -89,7 +89,7 @@ namespace FontCreator
                             currentLeft >>= 1;
                         }
                     }
-                    glyphes[currentGlyphe].bitmap = (bool[,])currentGlypheBitmap.Clone();
+                    glyphes[currentGlyphe].bitmap = currentGlypheBitmap;
                 }
             }
 
@@ -149,9 +149,8 @@ namespace FontCreator
             // Example: ink found on rows 3 through 14 gives a height of 14 - 3 + 1 = 12.
             height = (byte)(maxY - minY + 1);
 
-            SizeF spaceFsize = g.MeasureString(new string(' ', 1), systemFont, 256);
-            Rectangle spaceRect = new Rectangle(0, 0, (int)spaceFsize.Width, (int)spaceFsize.Height);
-            spaceWidth = (byte)spaceRect.Width;
+            SizeF spaceFsize = g.MeasureString(" ", systemFont, 256);
+            spaceWidth = (byte)(int)spaceFsize.Width;
 
             interLineSpace = 4;
             interCharSpace = 1;
@@ -405,7 +404,7 @@ namespace FontCreator
                     }
                 }
 
-                glyphes[i].bitmap = (bool[,])nuBitmap.Clone();
+                glyphes[i].bitmap = nuBitmap;
             }
             GC.Collect();
         }
@@ -415,13 +414,13 @@ namespace FontCreator
         /// </summary>
         public void setGlyphe(char character, bool[,] nuGlyphe, byte width)
         {
-            this.glyphes[(int)character].bitmap = nuGlyphe;
-            this.glyphes[(int)character].width = width;
+            this.glyphes[character].bitmap = nuGlyphe;
+            this.glyphes[character].width = width;
         }
 
         public void setGlyphe(char character, Glyphe nuGlyphe)
         {
-            this.glyphes[(int)character] = nuGlyphe;
+            this.glyphes[character] = nuGlyphe;
         }
 
         public void setInterCharSpace(byte nuWidth)
@@ -439,8 +438,8 @@ namespace FontCreator
         /// </summary>
         public Glyphe getGlyphe(char character)
         {
-            if (this.glyphes[(int)character] == null) return null;
-            return this.glyphes[(int)character].Clone();
+            if (this.glyphes[character] == null) return null;
+            return this.glyphes[character].Clone();
         }
 
         public byte getHeight()
